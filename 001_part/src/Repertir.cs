@@ -74,6 +74,7 @@ public class Repertir : MonoBehaviour {
 		// The limit is static, so when several instances exist the last Start sets it for all of
 		// them.
 		horizontalLimit = horizontalLimitSet;
+		horizontalLimitDefault = horizontalLimitSet;
 		outMagazin = false;
 		isOptions = false;
 		firstTimeRep = true;
