@@ -27,6 +27,8 @@ public class Scena
 	public Reload reload;
 	public GameObject selektor;
 	public FireRate fireRate;
+	public GameObject municija;
+	public Launcher launcher;
 
 	// What every weapon holds: the camera, the canvas with its text, menu toggles and status, the
 	// sounds, the muzzle flash, the animated parts and the "ok" trigger with Prebacaj. Nothing
@@ -75,15 +77,8 @@ public class Scena
 	{
 		var s = Osnova (30);
 		s.prebacaj.SetModeOfFire = 3;
-		s.prebacaj.recoilValue = 0.3f;
-		Zvukovi ("rep pull", "rep release", "mag in", "mag out", "rate of fire");
-
-		s.rep = Objekat ("rep", s.parts, "rep", 2, 1);
-		s.rep.AddComponent<BoxCollider> ();
-		s.repertir = s.rep.AddComponent<Repertir> ();
-		s.repertir.horizontalLimitSet = 0.5f;
-		s.repertir.bulletInValue = 0.3f;
-		s.prebacaj.MovableRep = s.rep.transform;
+		s.DodajRep ("rep", 2);
+		Zvukovi ("mag in", "mag out", "rate of fire");
 
 		s.magazin = Objekat ("magazin", s.parts, "magazin", 0, -1);
 		s.magazin.AddComponent<BoxCollider> ();
@@ -107,6 +102,131 @@ public class Scena
 		return s;
 	}
 
+	// A revolver of 5 chambers with a hammer (rep) to cock: the cylinder (bure) with its
+	// animator and chamber sprites revbullet0-4, and the reload clip.
+	public static Scena Revolver ()
+	{
+		var s = Osnova (5);
+		var revolver = s.prebacaj.revolver;
+		revolver.isRevolver = true;
+		revolver.withHammer = true;
+		revolver.revolverBullets = new GameObject[5];
+		s.prebacaj.SetModeOfFire = 2;
+		Klip (s.parts.GetComponent<Animation> (), ImePuske + " reload", 1);
+		Zvukovi ("hammer", "bullet in", "shell drop", "rev close chamber", "rev open chamber");
+		var bure = Objekat ("bure", s.parts, null, 0, 1);
+		revolver.animBure = bure.AddComponent<Animator> ();
+		bure.AddComponent<SmithBureRotate> ();
+		var script = bure.AddComponent<RevolverScript> ();
+		script.textColor = s.text;
+		script.kapisle = new GameObject[5];
+		for (int i = 0; i < 5; i++) {
+			script.kapisle [i] = Objekat ("kapisla" + i, bure, "revbullet" + i);
+			script.kapisle [i].AddComponent<SpriteRenderer> ();
+		}
+		s.DodajRep ("oroz", 2);
+		s.repertir.isRevolver = true;
+		s.repertir.to = Objekat ("oroz napet", s.parts).transform;
+		s.repertir.to.rotation = Quaternion.Euler (new Vector3 (0, 0, 30));
+		s.repertir.toOk = Objekat ("ok napet").transform;
+		s.repertir.toOk.rotation = Quaternion.Euler (new Vector3 (0, 0, -15));
+		return s;
+	}
+
+	// A pump shotgun: the pump (rep) rests at world x 0, shells are loaded by tapping the box
+	// (municija) through the "camera options" camera, one shell prefab each.
+	public static Scena Sacmara ()
+	{
+		var s = Osnova (0);
+		s.prebacaj.isShotgun = true;
+		s.prebacaj.SetModeOfFire = 2;
+		s.DodajRep ("pumpa", 0);
+		s.repertir.isShotgun = true;
+		Objekat ("BulletInfoText", s.canvas).AddComponent<Text> ();
+		Objekat ("camera options", null, "camera options", 0, 0, -10).AddComponent<Camera> ();
+		s.municija = Objekat ("municija", null, null, -4, 1);
+		s.municija.AddComponent<BoxCollider> ();
+		s.municija.AddComponent<Animation> ();
+		var ammo = s.municija.AddComponent<ShotgunAmmo> ();
+		ammo.point = Objekat ("point", s.municija).transform;
+		ammo.shellPrefab = Prefab ("metak", "shotgun ammo in");
+		return s;
+	}
+
+	// A machine gun: the belt is built at start from the link prefab under parts/pivot/Redenik.
+	public static Scena Mitraljez ()
+	{
+		var s = Osnova (20);
+		s.prebacaj.SetModeOfFire = 3;
+		s.DodajRep ("rep", 2);
+		Zvukovi ("reload");
+		var machineGun = s.prebacaj.machineGun;
+		machineGun.isMachineGun = true;
+		var pivot = Objekat ("pivot", s.parts);
+		Objekat ("Redenik", pivot);
+		machineGun.bulletSpawnPoint = Objekat ("spawn", pivot).transform;
+		machineGun.AnimCev = Objekat ("cev", s.parts).AddComponent<Animator> ();
+		machineGun.redenikPrefab = Prefab ("karika");
+		return s;
+	}
+
+	// A grenade launcher: the breech (rep) to open, the ammo to tap (municija) and show, the
+	// trigger (okidac), the shell prefab and the camera's fire clip.
+	public static Scena Bacac ()
+	{
+		var s = Osnova (1);
+		s.rep = Objekat ("zatvarac", s.parts, "rep", 2, 1);
+		s.rep.AddComponent<BoxCollider> ();
+		s.prebacaj.MovableRep = s.rep.transform;
+		var launcher = Objekat ("launcher", s.parts, "launcher", -2, 1);
+		launcher.AddComponent<BoxCollider> ();
+		s.launcher = launcher.AddComponent<Launcher> ();
+		s.launcher.rep = s.rep;
+		s.launcher.okidac = Objekat ("okidac", null, null, -2, -3);
+		s.launcher.okidac.AddComponent<BoxCollider> ();
+		s.municija = Objekat ("ammo collider", null, null, -5, -3);
+		s.municija.AddComponent<BoxCollider> ();
+		s.launcher.AmmunitionColider = s.municija;
+		Objekat ("launcher ammo", null, "launcher ammo", -5, -5);
+		s.launcher.kolikoGore = 1;
+		s.launcher.point = Objekat ("point", launcher).transform;
+		s.launcher.shellPrefab = Prefab ("granata", "launcherAmmoIn", "ammo fire");
+		s.launcher.particleSystemExplode = new[] { Objekat ("explosion").AddComponent<ParticleSystem> () };
+		var z = Zvukovi ("launcher", "explosion", "ammo in", "rep open", "rep close");
+		s.launcher.Sound = z [0];
+		s.launcher.SoundExplosion = z [1];
+		s.launcher.SoundAmmoIn = z [2];
+		s.launcher.repOpen = z [3];
+		s.launcher.repClose = z [4];
+		Klip (Camera.main.gameObject.AddComponent<Animation> (), "LauncherFire", 1.2f);
+		return s;
+	}
+
+	// The slide, pump, hammer or breech, tagged "rep", with Repertir; Prebacaj recoils it.
+	public void DodajRep (string name, float x)
+	{
+		Zvukovi ("rep pull", "rep release");
+		rep = Objekat (name, parts, "rep", x, 1);
+		rep.AddComponent<BoxCollider> ();
+		repertir = rep.AddComponent<Repertir> ();
+		repertir.horizontalLimitSet = 0.5f;
+		repertir.bulletInValue = 0.3f;
+		prebacaj.MovableRep = rep.transform;
+		prebacaj.recoilValue = 0.3f;
+	}
+
+	// An inactive object to copy, with a sprite and 1 s clips.
+	public static Transform Prefab (string name, params string[] clips)
+	{
+		var prefab = Objekat (name);
+		prefab.AddComponent<SpriteRenderer> ();
+		var anim = prefab.AddComponent<Animation> ();
+		foreach (var clip in clips)
+			Klip (anim, clip, 1);
+		prefab.SetActive (false);
+		return prefab.transform;
+	}
+
 	// Loads the scene: the first frames run Awake and Start, the rest let it settle.
 	public Scena Ucitaj ()
 	{
@@ -126,11 +246,15 @@ public class Scena
 	}
 
 	// Audio sources under "sounds", each with its own clip.
-	public static void Zvukovi (params string[] names)
+	public static AudioSource[] Zvukovi (params string[] names)
 	{
 		var sounds = GameObject.Find ("sounds") ?? Objekat ("sounds");
-		foreach (var name in names)
-			Objekat (name, sounds).AddComponent<AudioSource> ().clip = new AudioClip ();
+		var z = new AudioSource[names.Length];
+		for (int i = 0; i < names.Length; i++) {
+			z [i] = Objekat (names [i], sounds).AddComponent<AudioSource> ();
+			z [i].clip = new AudioClip ();
+		}
+		return z;
 	}
 
 	public static AnimationClip Klip (Animation anim, string name, float length)
