@@ -19,6 +19,8 @@ public class Scena
 	public GlobalTime globalTime;
 	public InterstitialStandIn reklama;
 	public Text text;
+	public MenuScript menuScript;
+	public CustomizePopUp customizePopUp;
 
 	public GameObject rep;
 	public Repertir repertir;
@@ -43,7 +45,8 @@ public class Scena
 		var menu = Objekat ("menu", s.canvas);
 		foreach (var toggle in new[] { "unlimited", "vibration", "shake" })
 			Objekat (toggle, menu).AddComponent<Toggle> ();
-		Objekat ("rate status", Objekat ("status", s.canvas)).AddComponent<Image> ();
+		var status = Objekat ("status", s.canvas);
+		Objekat ("rate status", status).AddComponent<Image> ();
 		Zvukovi ("fire", "fire silence", "no ammo");
 		var flash = Objekat ("muzzle flash", null, null, 3, 0);
 		Objekat ("smoke", flash).AddComponent<ParticleSystem> ();
@@ -68,6 +71,20 @@ public class Scena
 		s.prebacaj.CasingObject.AddComponent<SpriteRenderer> ();
 		s.reklama = s.ok.AddComponent<InterstitialStandIn> ();
 		s.ok.AddComponent<rotateOk> ();
+
+		// The options menu opened by Canvas/options, and the customize popup.
+		Objekat ("options", s.canvas).AddComponent<Button> ();
+		Objekat ("button build", s.canvas, "button build").AddComponent<Button> ();
+		Objekat ("button options", s.canvas, "button options").AddComponent<Button> ();
+		var meniAnim = menu.AddComponent<Animation> ();
+		Klip (meniAnim, "menu open", 0.5f);
+		Klip (meniAnim, "menu close", 0.5f);
+		s.menuScript = menu.AddComponent<MenuScript> ();
+		s.menuScript.gms = new[] { status };
+		var popup = Objekat ("customize", s.canvas);
+		popup.AddComponent<Animator> ();
+		s.customizePopUp = popup.AddComponent<CustomizePopUp> ();
+		s.customizePopUp.gms = new[] { status };
 		return s;
 	}
 
