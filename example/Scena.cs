@@ -22,6 +22,16 @@ public class Scena
 	public MenuScript menuScript;
 	public CustomizePopUp customizePopUp;
 
+	public GunPartAnimator gunPartAnimator;
+	public ColorChange colorChange;
+	public CamoSelector camoSelector;
+	public SetActiveObject setActiveObject;
+	public ButtonInteractable buttonInteractable;
+	public CameraIn cameraIn;
+	public TouchMover touchMover;
+	public MainActivity mainActivity;
+	public global::Scrollbar scrollbar;
+
 	public GameObject rep;
 	public Repertir repertir;
 	public GameObject magazin;
@@ -242,6 +252,81 @@ public class Scena
 			Klip (anim, clip, 1);
 		prefab.SetActive (false);
 		return prefab.transform;
+	}
+
+	// The screen scripts beside the weapon: attachments (items 1-5, silencer, iron sights),
+	// colour, rainbow texture, camo, saved variants, unlockable buttons, camera zoom, a
+	// tap-to-slide cover, the first-run stamp and the scroll list. Each saves under its own key.
+	public Scena Oprema ()
+	{
+		var gore = new Vector3 (0, 1, 0);
+		var g = gunPartAnimator = Objekat ("oprema", parts).AddComponent<GunPartAnimator> ();
+		g.ImePuske = ImePuske;
+		g.special = ImePuske + " special";
+		g.item1 = Objekat ("item1", parts);
+		g.item2 = Objekat ("item2", parts);
+		g.item3 = Objekat ("item3", parts);
+		g.item4 = Objekat ("item4", parts);
+		g.item5 = Objekat ("item5", parts);
+		g.itemS = Objekat ("prigusivac", parts);
+		g.endPos1 = g.endPos2 = g.endPos3 = g.endPos4 = g.endPos5 = g.endPosS = gore;
+		g.iron1 = Objekat ("iron1", parts);
+		g.iron2 = Objekat ("iron2", parts);
+		prebacaj.pomerajSmoke = 0.5f;
+
+		var telo = Objekat ("telo", parts);
+		Objekat ("kundak", telo).AddComponent<SpriteRenderer> ();
+		Objekat ("cev", telo).AddComponent<SpriteRenderer> ();
+		Objekat ("nisan", telo).AddComponent<SpriteRenderer> ().sortingLayerName = "noo";
+		colorChange = telo.AddComponent<ColorChange> ();
+		colorChange.ImePuske = ImePuske + " boja";
+		var duga = Objekat ("duga", parts);
+		duga.AddComponent<SpriteRenderer> ();
+		duga.AddComponent<rainBow> ();
+
+		var kamuflaza = Objekat ("kamuflaza", parts);
+		kamuflaza.AddComponent<SpriteRenderer> ();
+		camoSelector = kamuflaza.AddComponent<CamoSelector> ();
+		camoSelector.ImePuske = new[] { ImePuske + " camo" };
+		camoSelector.sprites = new[] { new Sprite (), new Sprite (), new Sprite () };
+		setActiveObject = Objekat ("varijante").AddComponent<SetActiveObject> ();
+		setActiveObject.ImeObjekta = ImePuske + " varijanta";
+		setActiveObject.GmTarget = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+			setActiveObject.GmTarget [i] = Objekat ("varijanta" + i);
+		setActiveObject.GmTarget [4].SetActive (false);
+		buttonInteractable = Objekat ("otkljucavanje", canvas).AddComponent<ButtonInteractable> ();
+		buttonInteractable.imepuske = ImePuske + " otkljucana";
+		buttonInteractable.PrefsBroj = 1;
+		buttonInteractable.buttons = new Button[2];
+		for (int i = 0; i < 2; i++) {
+			buttonInteractable.buttons [i] = Objekat ("zakljucano" + i, canvas).AddComponent<Button> ();
+			buttonInteractable.buttons [i].interactable = false;
+		}
+
+		if (GameObject.Find ("camera options") == null)
+			Objekat ("camera options", null, "camera options", 0, 0, -10).AddComponent<Camera> ();
+		Objekat ("zoom", GameObject.Find ("Canvas/status")).AddComponent<Text> ().text = "+";
+		var zoom = Objekat ("zoom dugme", null, null, -6, 4);
+		zoom.AddComponent<BoxCollider> ();
+		cameraIn = zoom.AddComponent<CameraIn> ();
+		cameraIn.zoomedSize = 3;
+		cameraIn.duration = 1.5f;
+		cameraIn.endPos = new Vector3 (1, 1, -10);
+		var poklopac = Objekat ("poklopac", null, null, 6, 2);
+		poklopac.AddComponent<BoxCollider> ();
+		touchMover = poklopac.AddComponent<TouchMover> ();
+		touchMover.dugme = Objekat ("poklopac dugme", canvas);
+		touchMover.startPos1 = new Vector3 (6, 2, 0);
+		touchMover.endPos1 = new Vector3 (6, 3, 0);
+
+		mainActivity = Objekat ("main activity").AddComponent<MainActivity> ();
+		mainActivity.hours = 24;
+		var lista = Objekat ("lista", canvas);
+		scrollbar = lista.AddComponent<global::Scrollbar> ();
+		scrollbar.ScrllBar = lista.AddComponent<UnityEngine.UI.Scrollbar> ();
+		scrollbar.ScrllRect = lista.AddComponent<ScrollRect> ();
+		return this;
 	}
 
 	// Loads the scene: the first frames run Awake and Start, the rest let it settle.
