@@ -69,7 +69,9 @@ public class EkranTests
 		var g = s.gunPartAnimator;
 		g.IronRotate ();
 		Host.Run (1);
-		Assert.Equal ((90f, 90f, 13), (g.iron1.transform.localRotation.eulerAngles.z, g.iron2.transform.localRotation.eulerAngles.z, Kod), new Blizu ());
+		Assert.Equal (90, g.iron1.transform.localRotation.eulerAngles.z, 3);
+		Assert.Equal (90, g.iron2.transform.localRotation.eulerAngles.z, 3);
+		Assert.Equal (13, Kod);
 		g.DiableItemIron ();
 		g.ObjectOne ();
 		g.SpecalCase ();
@@ -77,20 +79,14 @@ public class EkranTests
 		g.DiableItem1 ();
 		g.DiableItem5Spec ();
 		Host.Run (1);
-		Assert.Equal ((0f, 0f, 2), (g.iron1.transform.localRotation.eulerAngles.z, Y (g.item1), Kod), new Blizu ());
+		Assert.Equal (0, g.iron1.transform.localRotation.eulerAngles.z, 3);
+		Assert.Equal ((0f, 2), (Y (g.item1), Kod));
 		Assert.Equal ((0f, 77), (Y (g.item5), PlayerPrefs.GetInt (g.special)));
 		g.ObjectThree ();
 		Host.Run (1);
 		g.DiableItem3 ();
 		Host.Run (1);
 		Assert.Equal ((0f, 5), (Y (g.item3), Kod));
-	}
-
-	class Blizu : System.Collections.Generic.IEqualityComparer<(float, float, int)>
-	{
-		public bool Equals ((float, float, int) a, (float, float, int) b) => Math.Abs (a.Item1 - b.Item1) < 1e-3 && Math.Abs (a.Item2 - b.Item2) < 1e-3 && a.Item3 == b.Item3;
-
-		public int GetHashCode ((float, float, int) a) => 0;
 	}
 
 	static Color[] Boje () => GameObject.Find ("parts/telo").GetComponentsInChildren<SpriteRenderer> ().Select (r => r.color).ToArray ();

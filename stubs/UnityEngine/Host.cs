@@ -134,6 +134,7 @@ namespace UnityEngine
 				go.transform.parent?.children.Remove (go.transform);
 				foreach (var c in go.components)
 					c.destroyed = true;
+				scripts.RemoveAll (s => s.destroyed);
 				foreach (var child in go.transform.children.ToList ())
 					Destroy (child.gameObject);
 			} else if (obj is Component comp)
