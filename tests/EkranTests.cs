@@ -86,7 +86,7 @@ public class EkranTests
 		Host.Run (1);
 		g.DiableItem3 ();
 		Host.Run (1);
-		Assert.Equal ((0f, 5), (Y (g.item3), Kod));
+		Assert.Equal ((0f, 6), (Y (g.item3), Kod));
 	}
 
 	static Color[] Boje () => GameObject.Find ("parts/telo").GetComponentsInChildren<SpriteRenderer> ().Select (r => r.color).ToArray ();
@@ -154,7 +154,7 @@ public class EkranTests
 		Assert.Equal ((3f, new Vector3 (1, 1, -10), "-"), (Camera.main.orthographicSize, Camera.main.transform.position, zoom.text));
 		Scena.Tap (s.cameraIn.gameObject);
 		Host.Run (1);
-		Assert.Equal ((5f, s.cameraIn.transform.position, "+"), (Camera.main.orthographicSize, Camera.main.transform.position, zoom.text));
+		Assert.Equal ((5f, new Vector3 (0, 0, -10), "+"), (Camera.main.orthographicSize, Camera.main.transform.position, zoom.text));
 		s.cameraIn.mZoom ();
 		Host.Run (1);
 		Assert.Equal (3f, Camera.main.orthographicSize);

@@ -56,6 +56,20 @@ public class RevolverTests
 	}
 
 	[Fact]
+	public void WithoutAHammerItFiresAndDryClicks ()
+	{
+		var r = Scena.Revolver ();
+		r.prebacaj.revolver.withHammer = false;
+		r.Ucitaj ();
+		for (int i = 0; i < 6; i++) {
+			Scena.Tap (r.ok);
+			Host.Run (0.5f);
+		}
+		Assert.Equal ((5, 0), (Zvuk ("fire").timesPlayed, Prebacaj.countt));
+		Assert.True (Zvuk ("no ammo").timesPlayed > 0);
+	}
+
+	[Fact]
 	public void EjectBarrellReloadsFiveAfterTheReloadClip ()
 	{
 		Pucaj ();
@@ -234,6 +248,20 @@ public class BacacTests
 		Tap (s.rep);
 		Tap (s.launcher.gameObject);
 		Assert.Equal (1, Zvuk ("launcher").timesPlayed);
+	}
+
+	[Fact]
+	public void TwoFingersOpenTheBreechOnceAndATapDuringTheFlightDoesNothing ()
+	{
+		Prsti (s.rep, null);
+		Host.Run (0.5f);
+		Assert.Equal (4, s.rep.transform.localPosition.x);
+		Tap (s.municija);
+		Tap (s.rep);
+		Scena.Tap (s.launcher.okidac);
+		Tap (s.launcher.okidac);
+		Host.Run (2);
+		Assert.Equal ((1, 1, 1), (Zvuk ("launcher").timesPlayed, Zvuk ("explosion").timesPlayed, s.launcher.particleSystemExplode [0].timesPlayed));
 	}
 
 	[Fact]

@@ -18,6 +18,16 @@ public class PuskaTests
 
 	public static int Puta (string name) => GameObject.Find (name).GetComponent<ParticleSystem> ().timesPlayed;
 
+	// One frame with a finger down on each target; null is a finger on nothing.
+	public static void Prsti (params GameObject[] targets)
+	{
+		Input.touches = System.Array.ConvertAll (targets, t => new Touch {
+			position = t == null ? new Vector2 (50, 50) : new Vector2 (t.transform.position.x, t.transform.position.y),
+			phase = TouchPhase.Began
+		});
+		Host.Step ();
+	}
+
 	[Fact]
 	public void TapOnTheTriggerFiresOneShot ()
 	{
@@ -128,6 +138,23 @@ public class PuskaTests
 		}
 	}
 
+	// Each finger is a tap of its own, wherever it stands in the list.
+	[Fact]
+	public void WithTwoFingersDownEachTouchCountsOnce ()
+	{
+		Prsti (s.selektor, null);
+		Assert.Equal (2, Prebacaj.modeOfFire);
+		Host.Run (1);
+		Prsti (null, s.selektor);
+		Assert.Equal (1, Prebacaj.modeOfFire);
+		Prsti (null, s.magazin);
+		Host.Run (1);
+		Assert.True (Prebacaj.magOut);
+		Prsti (s.magazin, null);
+		Host.Run (1);
+		Assert.False (Prebacaj.magOut);
+	}
+
 	[Fact]
 	public void PullMovesTheSlideBackByTheLimitAndEjectsTheChamberedRound ()
 	{
@@ -167,11 +194,15 @@ public class PuskaTests
 		Assert.True (Prebacaj.magOut, "0.6 s lockout");
 		Host.Run (1);
 		Scena.Tap (s.reload.dugme);
+		Scena.Tap (s.magazin);
 		Host.Run (0.4f);
 		Assert.Equal ("x 29", s.text.text);
 		Host.Run (0.2f);
 		Assert.Equal ("x 30", s.text.text);
 		Assert.False (Prebacaj.magOut || Repertir.outMagazin);
+		Host.Run (1);
+		Scena.Tap (s.magazin);
+		Assert.True (Prebacaj.magOut, "a tap during the insert is ignored, so the next one ejects");
 	}
 
 	[Fact]

@@ -23,8 +23,7 @@ public class CameraIn : MonoBehaviour
 
     public virtual void Start()
     {
-        // startPos is this object's position, yet it is later lerped onto the main camera.
-        startPos = transform.position;
+        startPos = Camera.main.transform.position;
         CamButtons = GameObject.Find("camera options").GetComponent<Camera>();
         mCamera = Camera.main;
         normalSize = mCamera.orthographicSize;

@@ -50,8 +50,7 @@ public class FireRate : MonoBehaviour
         {
             for (int x = 0; (x < (Input.touches).Length); x++)
             {
-                // Every loop pass reads the first touch, so only that finger is tested.
-                Touch y = Input.touches[0];
+                Touch y = Input.touches[x];
                 Ray z = Camera.main.ScreenPointToRay(y.position);
                 RaycastHit by = new RaycastHit();
                 if ((Physics.Raycast(z, out by, 1000) && (by.collider.gameObject == gameObject)))

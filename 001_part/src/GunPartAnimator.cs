@@ -193,8 +193,6 @@ public class GunPartAnimator : MonoBehaviour{
 			StartCoroutine(MoveObject(item1.transform, endPos1, startPos1, 0.5f));
 			smeta1 = false;
 
-				// Clears the saved code only for items 1 and 2; DiableItem3 and DiableItem4 leave
-				// the stored code at 5 or 7, so that part reopens next session.
 				PlayerPrefs.SetInt(ImePuske, 2);
 		}
 	}
@@ -216,6 +214,7 @@ public class GunPartAnimator : MonoBehaviour{
 			
 			StartCoroutine(MoveObject(item3.transform, endPos3, startPos3, 0.5f));
 			smeta3 = false;
+			PlayerPrefs.SetInt(ImePuske, 6);
 
 		}
 	}
@@ -226,6 +225,7 @@ public class GunPartAnimator : MonoBehaviour{
 			
 			StartCoroutine(MoveObject(item4.transform, endPos4, startPos4, 0.5f));
 			smeta4 = false;
+			PlayerPrefs.SetInt(ImePuske, 8);
 				
 		}
 	}
@@ -250,6 +250,7 @@ public class GunPartAnimator : MonoBehaviour{
 			// Both iron sights rotate back together; they must always share the same isOnR state.
 			StartCoroutine(RotateObject(iron1.transform, rotateTo, rotateFrom, 0.5f));
 			StartCoroutine(RotateObject(iron2.transform, rotateTo, rotateFrom, 0.5f));
+			PlayerPrefs.SetInt(ImePuske, 132);
 		}
 	}
 	

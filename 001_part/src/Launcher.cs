@@ -60,8 +60,7 @@ public class Launcher : MonoBehaviour
         {
             for (int x = 0; (x < (Input.touches).Length); x++)
             {
-                // Only the first touch is tested, however many fingers are down.
-                Touch y = Input.touches[0];
+                Touch y = Input.touches[x];
                 Ray z = Camera.main.ScreenPointToRay(y.position);
                 RaycastHit by = new RaycastHit();
                 if ((Physics.Raycast(z, out by, 1000)))
@@ -106,6 +105,8 @@ public class Launcher : MonoBehaviour
         if ((isLoaded && !isOpen))
         {
             Animation anim = null;
+            // Cleared at once, so a tap during the flight finds the launcher empty.
+            isLoaded = false;
             Sound.Play();
             anim = (Camera.main.GetComponent<Animation>());
             // Animation speed is divided by the slider value and waits multiplied by it; a value
@@ -125,9 +126,6 @@ public class Launcher : MonoBehaviour
             {
                 particleSystemExplode[i].playbackSpeed = (1 / prebacaj.sliderValue());
             }
-            // Cleared after the blast wait, so taps during the flight do nothing because the
-            // coroutine is still running.
-            isLoaded = false;
             yield return new WaitForSeconds((anim["LauncherFire"].time * prebacaj.sliderValue()));
             // Ammo is shown again only after the fire animation's remaining time, scaled by the
             // slider.

@@ -297,8 +297,7 @@ public class Prebacaj : MonoBehaviour
 				isFired = false;
 			}
 			for (int fg = 0; fg < Input.touches.Length; fg++) {
-				// Always reads the first touch; multi-touch is turned off in Awake.
-				Touch touch = Input.touches [0];
+				Touch touch = Input.touches [fg];
 				Ray ray = Camera.main.ScreenPointToRay (touch.position); 
 				RaycastHit hit = new RaycastHit ();
 				if (Physics.Raycast (ray, out hit, 1000)) {
@@ -841,10 +840,13 @@ public class Prebacaj : MonoBehaviour
 
 	/// <summary>
 	/// If the hammer is already cocked, it only swings from start to end at double speed; otherwise
-	/// it swings back and then forward five times as fast, each half using half the time.
+	/// it swings back and then forward five times as fast, each half using half the time. A
+	/// revolver without a hammer has none to turn.
 	/// </summary>
 	public virtual IEnumerator RotateObject (Transform thisTransform, Quaternion startPos, Quaternion endPos, float time)
 	{
+		if (rep == null)
+			yield break;
 
 		if (Repertir.lockedTouch == true) {
 			float i = 0f;

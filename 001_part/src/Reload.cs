@@ -50,7 +50,7 @@ public class Reload: MonoBehaviour {
 		// onda se prvo ovaj ispod metod okine, pa magazin
 		if (!isOptions) { // ova metod funkcionise ako nismo se kliknuli na neki drugi item 
 			for (int x = 0; x < Input.touches.Length; x++) {
-				Touch touch = Input.touches [0];
+				Touch touch = Input.touches [x];
 				Ray rays = Camera.main.ScreenPointToRay (touch.position);
 				RaycastHit hit = new RaycastHit ();
 
@@ -108,6 +108,7 @@ public class Reload: MonoBehaviour {
 	//help metod za enumerator
 	public IEnumerator Enable()
 	{
+		disableM = true;
 		isOpen = false;
 		// Speed -1 with time at the clip length makes SanzerOut run backward. SanzerIn is then
 		// played on top of it.
@@ -128,8 +129,8 @@ public class Reload: MonoBehaviour {
 	// enumerator za disejblovanje klika
 	IEnumerator DisableClick ()
 	{
-		// Each toggle holds a 0.6 s lockout. For Enable it starts after the 0.5 s wait, so an
-		// insert blocks input for about 1.1 s.
+		// Each toggle holds a 0.6 s lockout. Enable locks from its start and runs this after the
+		// 0.5 s wait, so an insert blocks input for about 1.1 s.
 		disableM = true;
 		yield return new WaitForSeconds (0.6f);
 			disableM = false;

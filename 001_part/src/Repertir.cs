@@ -111,7 +111,7 @@ public class Repertir : MonoBehaviour {
 	void Update () {
 		if (isOptions == false) {
 			for (int x = 0; x < Input.touches.Length; x++) {
-				Touch touch = Input.touches [0];
+				Touch touch = Input.touches [x];
 				Ray rays = Camera.main.ScreenPointToRay (touch.position);
 				RaycastHit hit = new RaycastHit ();
 

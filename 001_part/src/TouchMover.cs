@@ -28,7 +28,7 @@ public class TouchMover : MonoBehaviour
     {
         for (int x = 0; (x < (Input.touches).Length); x++)
         {
-            Touch y = Input.touches[0];
+            Touch y = Input.touches[x];
             Ray z = Camera.main.ScreenPointToRay(y.position);
             RaycastHit by = new RaycastHit();
             if ((Physics.Raycast(z, out by, 1000) && (by.collider.gameObject == item1.gameObject)))
