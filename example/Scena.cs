@@ -375,8 +375,14 @@ public class Scena
 
 	public static void Drzi (GameObject target, TouchPhase phase)
 	{
-		Vector3 p = target.transform.position + target.GetComponent<BoxCollider> ().center;
-		Input.touches = new[] { new Touch { position = new Vector2 (p.x, p.y), phase = phase } };
+		Input.touches = new[] { Dodir (target, phase) };
 		Host.Step ();
+	}
+
+	// A finger on the middle of the object's collider.
+	public static Touch Dodir (GameObject target, TouchPhase phase)
+	{
+		Vector3 p = target.transform.position + target.GetComponent<BoxCollider> ().center;
+		return new Touch { position = new Vector2 (p.x, p.y), phase = phase };
 	}
 }

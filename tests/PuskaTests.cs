@@ -21,10 +21,9 @@ public class PuskaTests
 	// One frame with a finger down on each target; null is a finger on nothing.
 	public static void Prsti (params GameObject[] targets)
 	{
-		Input.touches = System.Array.ConvertAll (targets, t => new Touch {
-			position = t == null ? new Vector2 (50, 50) : new Vector2 (t.transform.position.x, t.transform.position.y),
-			phase = TouchPhase.Began
-		});
+		Input.touches = System.Array.ConvertAll (targets, t => t == null
+			? new Touch { position = new Vector2 (50, 50), phase = TouchPhase.Began }
+			: Scena.Dodir (t, TouchPhase.Began));
 		Host.Step ();
 	}
 
