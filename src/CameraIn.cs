@@ -35,14 +35,14 @@ public class CameraIn : MonoBehaviour
     {
         for (int x = 0; (x < (Input.touches).Length); x++)
         {
-            Touch y = Input.touches[x];
+            Touch touch = Input.touches[x];
             // Rays come from the options camera, not Camera.main, so this collider must be visible
             // to that camera.
-            Ray z = CamButtons.ScreenPointToRay(y.position);
-            RaycastHit by = new RaycastHit();
-            if ((Physics.Raycast(z, out by, 1000) && (by.collider.gameObject == gameObject)))
+            Ray ray = CamButtons.ScreenPointToRay(touch.position);
+            RaycastHit hit = new RaycastHit();
+            if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == gameObject)))
             {
-                switch (y.phase)
+                switch (touch.phase)
                 {
                     case TouchPhase.Began:
                         if (!disableM)

@@ -50,12 +50,12 @@ public class FireRate : MonoBehaviour
         {
             for (int x = 0; (x < (Input.touches).Length); x++)
             {
-                Touch y = Input.touches[x];
-                Ray z = Camera.main.ScreenPointToRay(y.position);
-                RaycastHit by = new RaycastHit();
-                if ((Physics.Raycast(z, out by, 1000) && (by.collider.gameObject == gameObject)))
+                Touch touch = Input.touches[x];
+                Ray ray = Camera.main.ScreenPointToRay(touch.position);
+                RaycastHit hit = new RaycastHit();
+                if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == gameObject)))
                 {
-                    switch (y.phase)
+                    switch (touch.phase)
                     {
                         case TouchPhase.Began:
                             SetMode();

@@ -60,23 +60,23 @@ public class Launcher : MonoBehaviour
         {
             for (int x = 0; (x < (Input.touches).Length); x++)
             {
-                Touch y = Input.touches[x];
-                Ray z = Camera.main.ScreenPointToRay(y.position);
-                RaycastHit by = new RaycastHit();
-                if ((Physics.Raycast(z, out by, 1000)))
+                Touch touch = Input.touches[x];
+                Ray ray = Camera.main.ScreenPointToRay(touch.position);
+                RaycastHit hit = new RaycastHit();
+                if ((Physics.Raycast(ray, out hit, 1000)))
                 {
-                    if (by.collider.gameObject == gameObject || by.collider.gameObject == okidac.gameObject)
+                    if (hit.collider.gameObject == gameObject || hit.collider.gameObject == okidac.gameObject)
                     {
-                        switch (y.phase)
+                        switch (touch.phase)
                         {
                             case TouchPhase.Began:
                                 StartCoroutine(Fire());
                                 break;
                         }
                     }
-                    if ((by.collider.gameObject == rep.gameObject))
+                    if ((hit.collider.gameObject == rep.gameObject))
                     {
-                        switch (y.phase)
+                        switch (touch.phase)
                         {
                             case TouchPhase.Began:
                                 Rep();
@@ -86,9 +86,9 @@ public class Launcher : MonoBehaviour
                 }
                 // The ammo collider is tested with its own second raycast, apart from the trigger
                 // and breech.
-                if ((Physics.Raycast(z, out by, 1000) && (by.collider.gameObject == AmmunitionColider.gameObject)))
+                if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == AmmunitionColider.gameObject)))
                 {
-                    switch (y.phase)
+                    switch (touch.phase)
                     {
                         case TouchPhase.Began:
                             StartCoroutine(TestAnimClone());

@@ -245,8 +245,8 @@ public class Prebacaj : MonoBehaviour
 			float accelX = accel.x;
 			float accelY = accel.y;
 			float accelZ = accel.z;
-			float vibrateTreshold = Mathf.Sqrt (accelX * accelX + accelY * accelY + accelZ * accelZ);
-			if (vibrateTreshold >= kEraseAccelerationThreshold) {
+			float accelMagnitude = Mathf.Sqrt (accelX * accelX + accelY * accelY + accelZ * accelZ);
+			if (accelMagnitude >= kEraseAccelerationThreshold) {
 				if (!isOptions) {
 					if (revolver.isRevolver)
 						StartCoroutine (DisableSprite ());

@@ -12,9 +12,8 @@ public class SetActiveObject : MonoBehaviour {
 		// A missing key reads as 0 and falls to default, so nothing changes. Values 1–3 show one
 		// of the first three objects. 11 and 112 show or hide index 4, and 357 and 77 show or hide
 		// index 0. The array must reach the index a case uses.
-		int @switch = 0;
-			@switch = PlayerPrefs.GetInt(ImeObjekta);
-			switch (@switch) {
+		int broj = PlayerPrefs.GetInt(ImeObjekta);
+			switch (broj) {
 			case 1: 
 				if (GmTarget [0] != null) { // mala lopta
 					GmTarget [0].SetActive (true);

@@ -52,11 +52,11 @@ public class ShotgunAmmo : MonoBehaviour {
 				Animation anim;
 				Prebacaj.countt++;
 				text.text = "x " + (Prebacaj.countt).ToString ();
-				var x = Instantiate (shellPrefab, point.position, point.rotation);
-				anim = x.GetComponent<Animation> ();
+				var clone = Instantiate (shellPrefab, point.position, point.rotation);
+				anim = clone.GetComponent<Animation> ();
 				anim.Play ("shotgun ammo in");
 				// The clone is destroyed after 4.03 s.
-				Destroy (x.gameObject, 4.03f);
+				Destroy (clone.gameObject, 4.03f);
 				StartCoroutine (myWait ());
 			}
 		}

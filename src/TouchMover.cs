@@ -28,12 +28,12 @@ public class TouchMover : MonoBehaviour
     {
         for (int x = 0; (x < (Input.touches).Length); x++)
         {
-            Touch y = Input.touches[x];
-            Ray z = Camera.main.ScreenPointToRay(y.position);
-            RaycastHit by = new RaycastHit();
-            if ((Physics.Raycast(z, out by, 1000) && (by.collider.gameObject == item1.gameObject)))
+            Touch touch = Input.touches[x];
+            Ray ray = Camera.main.ScreenPointToRay(touch.position);
+            RaycastHit hit = new RaycastHit();
+            if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == item1.gameObject)))
             {
-                switch (y.phase)
+                switch (touch.phase)
                 {
                     case TouchPhase.Began:
                         // Taps are ignored while options are open or during the 0.6 s lock after a
