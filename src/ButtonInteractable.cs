@@ -34,8 +34,7 @@ public class ButtonInteractable : MonoBehaviour
 
     public virtual void SetButtonsInteractable()
     {
-        bool z = true;
-        if ((@bool == z))
+        if (@bool == true)
         {
             for (int x = 0; (x < (buttons).Length); x++)
             {

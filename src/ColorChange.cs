@@ -23,11 +23,10 @@ public class ColorChange : MonoBehaviour
     {
         rainOn = false;
         // Sprites are collected once, so children added later are not recolored.
-        sprites = (GetComponentsInChildren<SpriteRenderer>() as SpriteRenderer[]);
+        sprites = GetComponentsInChildren<SpriteRenderer>();
         if (PlayerPrefs.HasKey(ImePuske))
         {
-            string x = PlayerPrefs.GetString(ImePuske);
-            ChangeColor(x);
+            ChangeColor(PlayerPrefs.GetString(ImePuske));
         }
     }
 
@@ -50,14 +49,12 @@ public class ColorChange : MonoBehaviour
         // A random second color gives a later rainbow a fresh partner for the chosen color.
         color2 = new Color(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value);
         SaveColor(boja);
-        int x = 0;
-        SpriteRenderer[] y = sprites;
-        for (int z = y.Length; (x < z); x++)
+        for (int x = 0; x < sprites.Length; x++)
         {
             // Sprites on the "noo" sorting layer keep their own color.
-            if ((y[x].sortingLayerName != "noo"))
+            if (sprites[x].sortingLayerName != "noo")
             {
-                y[x].color = colors[boja];
+                sprites[x].color = colors[boja];
             }
         }
     }
@@ -74,13 +71,11 @@ public class ColorChange : MonoBehaviour
         {
             // PingPong over 0.4 s normalised to 0..1 sweeps color1 to color2 and back every 0.8 s.
             x = Mathf.PingPong(Time.time, duration) / duration;
-            int y = 0;
-            SpriteRenderer[] z = sprites;
-            for (int @as = z.Length; (y < @as); y++)
+            for (int i = 0; i < sprites.Length; i++)
             {
-                if ((z[y].sortingLayerName != "noo"))
+                if (sprites[i].sortingLayerName != "noo")
                 {
-                    z[y].color = Color.Lerp(color1, color2, x);
+                    sprites[i].color = Color.Lerp(color1, color2, x);
                 }
             }
         }

@@ -69,10 +69,9 @@ public class FireRate : MonoBehaviour
     public virtual void SetMode()
     {
         sound.Play();
-        float x = numberOfPos;
         // numberOfPos of 2 toggles single and setMode; 3 cycles 3, 2, 1, back to 3; any other
         // count only plays the sound.
-        if ((x == 2))
+        if (numberOfPos == 2)
         {
             if ((mode == numberOfPos))
             {
@@ -98,7 +97,7 @@ public class FireRate : MonoBehaviour
         }
         else
         {
-            if ((x == 3))
+            if (numberOfPos == 3)
             {
                 switch (mode)
                 {

@@ -7,7 +7,7 @@ using UnityEngine;
 [Serializable]
 public class GlobalTime : MonoBehaviour
 {
-    [UnityEngine.HeaderAttribute("Brzina pucanja oruzja ")]
+    [Header("Brzina pucanja oruzja ")]
     public float delayedTimeMain = 0.15f;
     public int Count;
 

@@ -87,12 +87,10 @@ public class GunPartAnimator : MonoBehaviour{
 		rotateFrom = Quaternion.Euler(new Vector3(0, 0, 0));
 		rotateTo = Quaternion.Euler(new Vector3(0, 0, 90));
 
-		int temp;
-		temp = 0;
 		// Restores the last saved choice for this weapon; a missing key reads as 0 and restores
 		// nothing. Only odd "on" codes are matched, so the even "off" codes and 112, 132 leave
 		// everything off.
-		temp = PlayerPrefs.GetInt(ImePuske);
+		int temp = PlayerPrefs.GetInt(ImePuske);
 
 		switch(temp) {
 			case 1: ObjectOne(); break;
@@ -103,10 +101,8 @@ public class GunPartAnimator : MonoBehaviour{
 			case 13: IronRotate(); break;
 		}
 
-		int test;
-		test = 0;
 		// 357 marks item5 as on; any other value, including 77 or a missing key, leaves it off.
-		test = PlayerPrefs.GetInt(special);
+		int test = PlayerPrefs.GetInt(special);
 
 		if(test == 357) SpecalCase();
 

@@ -104,11 +104,10 @@ public class Launcher : MonoBehaviour
         // Firing needs a loaded shell and a closed breech.
         if ((isLoaded && !isOpen))
         {
-            Animation anim = null;
             // Cleared at once, so a tap during the flight finds the launcher empty.
             isLoaded = false;
             Sound.Play();
-            anim = (Camera.main.GetComponent<Animation>());
+            Animation anim = Camera.main.GetComponent<Animation>();
             // Animation speed is divided by the slider value and waits multiplied by it; a value
             // of 2 runs at half speed with 1.6 s before the blast.
             anim["LauncherFire"].speed = (1 / prebacaj.sliderValue());
@@ -118,13 +117,12 @@ public class Launcher : MonoBehaviour
             projectileAnim.Play("ammo fire");
             yield return new WaitForSeconds((0.8f * prebacaj.sliderValue()));
             // The shell is destroyed when it lands, before the blast effects play.
-            UnityEngine.Object.Destroy(clone.gameObject);
+            Destroy(clone.gameObject);
             SoundExplosion.Play();
-            // Play runs in the increment step, so each system gets its speed set first and then
-            // starts.
-            for (int i = 0; (i < (particleSystemExplode).Length); particleSystemExplode[i].Play(), i++)
+            for (int i = 0; i < particleSystemExplode.Length; i++)
             {
-                particleSystemExplode[i].playbackSpeed = (1 / prebacaj.sliderValue());
+                particleSystemExplode[i].playbackSpeed = 1 / prebacaj.sliderValue();
+                particleSystemExplode[i].Play();
             }
             yield return new WaitForSeconds((anim["LauncherFire"].time * prebacaj.sliderValue()));
             // Ammo is shown again only after the fire animation's remaining time, scaled by the
@@ -136,21 +134,19 @@ public class Launcher : MonoBehaviour
 
     public virtual IEnumerator TestAnimClone()
     {
-        bool x = true;
         // Loading needs the cooldown free, the launcher empty and the breech open.
-        if ((delay == x && !isLoaded && isOpen))
+        if (delay == true && !isLoaded && isOpen)
         {
             // Any earlier shell is destroyed so only one clone exists.
             if ((clone != null))
             {
-                UnityEngine.Object.Destroy(clone.gameObject);
+                Destroy(clone.gameObject);
             }
             delay = false;
-            Animation anim = null;
             // Hiding the ammo collider stops a second load until after firing.
             AmmunitionColider.SetActive(false);
-            clone = (UnityEngine.Object.Instantiate(shellPrefab, point.position, point.rotation) as Transform);
-            anim = (clone.GetComponent<Animation>());
+            clone = Instantiate(shellPrefab, point.position, point.rotation);
+            Animation anim = clone.GetComponent<Animation>();
             anim.Play("launcherAmmoIn");
             isLoaded = true;
             StartCoroutine(myWait());

@@ -187,7 +187,7 @@ public class Prebacaj : MonoBehaviour
 		flashParticle = GameObject.Find ("muzzle flash/flash").GetComponent<ParticleSystem> ();
 		smokeStartPos = smokeParticle.transform.localPosition;
 		text = GameObject.Find ("Canvas/Text").GetComponent<Text> ();
-		text.text = "x " + "" + countt;
+		text.text = "x " + countt;
 		// The slide rests at EndPos, and startPos sits recoilValue further back along local x.
 		if (!revolver.isRevolver) {
 			startPos = new Vector3 (
@@ -427,11 +427,11 @@ public class Prebacaj : MonoBehaviour
 				}
 				fireSound.pitch = 1;
 				fireSoundSuppressed.pitch = 1;
-				flashParticle.GetComponent<ParticleSystem> ().playbackSpeed = 1;
+				flashParticle.playbackSpeed = 1;
 				if (!isSuppressor) {
 					fireSound.PlayOneShot (fireSound.clip, 1f);
 
-					flashParticle.GetComponent<ParticleSystem> ().Play ();
+					flashParticle.Play ();
 					smokeParticle.transform.localPosition = new Vector3 (smokeStartPos.x, smokeStartPos.y, smokeStartPos.z);
 				} else {
 					fireSoundSuppressed.PlayOneShot (fireSoundSuppressed.clip, 1f);
@@ -439,8 +439,8 @@ public class Prebacaj : MonoBehaviour
 				}
 
 				if (smoke == true) {
-					smokeParticle.GetComponent<ParticleSystem> ().playbackSpeed = 1;
-					smokeParticle.GetComponent<ParticleSystem> ().Play ();
+					smokeParticle.playbackSpeed = 1;
+					smokeParticle.Play ();
 				}
 
 				if (!ammo) {
@@ -448,7 +448,7 @@ public class Prebacaj : MonoBehaviour
 					// method.
 					if (!isShotgun)
 						countt--;
-					text.text = "x " + "" + countt;
+					text.text = "x " + countt;
 				}
 				counter = 0;
 				isOptions = true;
@@ -463,11 +463,10 @@ public class Prebacaj : MonoBehaviour
 				if (machineGun.isMachineGun == true) {
 					if (machineGun.AnimCev.GetCurrentAnimatorClipInfo (0) != null)
 						machineGun.AnimCev.Play ("machinegun", 0, 0);
-					GameObject redBullet = null;
 					// countt was already decremented above, so the belt link for the shot just
 					// fired is named one higher; with 30 left after firing, "bullet31" is removed.
 					int broj = countt + 1;
-					redBullet = GameObject.Find ("parts/pivot/Redenik/bullet" + broj);
+					GameObject redBullet = GameObject.Find ("parts/pivot/Redenik/bullet" + broj);
 					Destroy (redBullet);
 				}
 
@@ -669,7 +668,7 @@ public class Prebacaj : MonoBehaviour
 		fireSoundSuppressed.pitch = 1;
 		if (!isSuppressor) {
 			fireSound.PlayOneShot (fireSound.clip, 1f);
-			flashParticle.GetComponent<ParticleSystem> ().Play ();
+			flashParticle.Play ();
 			smokeParticle.transform.localPosition = new Vector3 (smokeStartPos.x, smokeStartPos.y, smokeStartPos.z);
 		} else {
 			fireSoundSuppressed.PlayOneShot (fireSoundSuppressed.clip, 1f);
@@ -677,8 +676,8 @@ public class Prebacaj : MonoBehaviour
 		}
 
 		if (smoke == true) {
-			smokeParticle.GetComponent<ParticleSystem> ().playbackSpeed = 1;
-			smokeParticle.GetComponent<ParticleSystem> ().Play ();
+			smokeParticle.playbackSpeed = 1;
+			smokeParticle.Play ();
 		}
 
 	
@@ -686,7 +685,7 @@ public class Prebacaj : MonoBehaviour
 		readyToFire = false;
 		if (!ammo)
 			countt--;
-		text.text = "x " + "" + countt;
+		text.text = "x " + countt;
 		counter = 0;
 	}
 
@@ -831,7 +830,7 @@ public class Prebacaj : MonoBehaviour
 	{
 		yield return new WaitForSeconds (time);
 		for (int i = 0; i < revolver.revolverBullets.Length; i++)
-			((SpriteRenderer)revolver.revolverBullets [i].GetComponent (typeof(SpriteRenderer))).enabled = true;
+			revolver.revolverBullets [i].GetComponent<SpriteRenderer> ().enabled = true;
 		text.text = "x 5";
 		countt = 5;
 		isOptions = false;
@@ -927,14 +926,14 @@ public class Prebacaj : MonoBehaviour
 				posCopy.transform.localPosition.y - 0.21f, 
 				machineGun.bulletSpawnPoint.transform.localPosition.z
 			);
-			bullet = (GameObject)Instantiate (machineGun.redenikPrefab.gameObject, posCopy.transform.position, Quaternion.identity);
+			bullet = Instantiate (machineGun.redenikPrefab.gameObject, posCopy.transform.position, Quaternion.identity);
 			bullet.transform.parent = GameObject.Find ("parts/pivot/Redenik").transform;
 			bullet.gameObject.name = "bullet" + i;
 			yield return null;
 		}
 		isOptions = false;
 		MachineGun.isGenerateing = false;
-		text.text = "x " + "" + countt;
+		text.text = "x " + countt;
 	}
 
 	public virtual void ClickUp ()

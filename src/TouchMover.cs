@@ -53,7 +53,6 @@ public class TouchMover : MonoBehaviour
 
     public virtual void ObjectOne()
     {
-        TouchMover x = this;
         if ((!isOn1))
         {
             isOn1 = true;
@@ -63,7 +62,7 @@ public class TouchMover : MonoBehaviour
                 dugme.SetActive(false);
             }
             StartCoroutine(MoveObject(item1.transform, startPos1, endPos1, 0.5f));
-            StartCoroutine(x.DisableClick());
+            StartCoroutine(DisableClick());
         }
         else
         {
@@ -73,7 +72,7 @@ public class TouchMover : MonoBehaviour
                 dugme.SetActive(false);
             }
             StartCoroutine(MoveObject(item1.transform, endPos1, startPos1, 0.5f));
-            StartCoroutine(x.DisableClick());
+            StartCoroutine(DisableClick());
         }
     }
 

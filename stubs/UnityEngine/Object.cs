@@ -101,11 +101,6 @@ namespace UnityEngine
 			return components.OfType<T> ().FirstOrDefault ();
 		}
 
-		public Component GetComponent (Type type)
-		{
-			return components.FirstOrDefault (type.IsInstanceOfType);
-		}
-
 		public T[] GetComponentsInChildren<T> ()
 		{
 			var found = new List<T> (components.OfType<T> ());
@@ -157,11 +152,6 @@ namespace UnityEngine
 		public T GetComponent<T> ()
 		{
 			return gameObject.GetComponent<T> ();
-		}
-
-		public Component GetComponent (Type type)
-		{
-			return gameObject.GetComponent (type);
 		}
 
 		public T[] GetComponentsInChildren<T> ()
