@@ -17,9 +17,9 @@ public class ButtonInteractable : MonoBehaviour
     public virtual void Start()
     {
         // A missing key reads as 0, so a PrefsBroj of 0 unlocks on first run.
-        if ((PlayerPrefs.GetInt(imepuske) == PrefsBroj))
+        if (PlayerPrefs.GetInt(imepuske) == PrefsBroj)
         {
-            for (int x = 0; (x < (buttons).Length); x++)
+            for (int x = 0; x < buttons.Length; x++)
             {
                 buttons[x].interactable = true;
             }
@@ -36,7 +36,7 @@ public class ButtonInteractable : MonoBehaviour
     {
         if (@bool == true)
         {
-            for (int x = 0; (x < (buttons).Length); x++)
+            for (int x = 0; x < buttons.Length; x++)
             {
                 buttons[x].interactable = true;
             }
@@ -44,7 +44,7 @@ public class ButtonInteractable : MonoBehaviour
         }
         else
         {
-            for (int y = 0; (y < (buttons).Length); y++)
+            for (int y = 0; y < buttons.Length; y++)
             {
                 buttons[y].interactable = false;
             }

@@ -27,20 +27,20 @@ public class CameraIn : MonoBehaviour
         CamButtons = GameObject.Find("camera options").GetComponent<Camera>();
         mCamera = Camera.main;
         normalSize = mCamera.orthographicSize;
-        text = (GameObject.Find("Canvas/status/zoom").GetComponent<Text>());
+        text = GameObject.Find("Canvas/status/zoom").GetComponent<Text>();
         disableM = false;
     }
 
     public virtual void Update()
     {
-        for (int x = 0; (x < (Input.touches).Length); x++)
+        for (int x = 0; x < Input.touches.Length; x++)
         {
             Touch touch = Input.touches[x];
             // Rays come from the options camera, not Camera.main, so this collider must be visible
             // to that camera.
             Ray ray = CamButtons.ScreenPointToRay(touch.position);
             RaycastHit hit = new RaycastHit();
-            if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == gameObject)))
+            if (Physics.Raycast(ray, out hit, 1000) && hit.collider.gameObject == gameObject)
             {
                 switch (touch.phase)
                 {
@@ -76,17 +76,17 @@ public class CameraIn : MonoBehaviour
     {
         if (!disableM)
         {
-            if ((!isZoomed))
+            if (!isZoomed)
             {
                 isZoomed = true;
                 float i = 0;
                 // Rate 3 / duration makes a move last a third of duration; a duration of 2 takes
                 // about 0.67 s.
-                float rate = (3 / duration);
+                float rate = 3 / duration;
                 StartCoroutine(DisableClick());
-                while ((i < 1.0f))
+                while (i < 1.0f)
                 {
-                    i += (Time.deltaTime * rate);
+                    i += Time.deltaTime * rate;
                     mCamera.orthographicSize = Mathf.Lerp(normalSize, zoomedSize, i);
                     mCamera.transform.position = Vector3.Lerp(startPos, endPos, i);
                     yield return null;
@@ -98,11 +98,11 @@ public class CameraIn : MonoBehaviour
             {
                 isZoomed = false;
                 float i = 0;
-                float rate = (3 / duration);
+                float rate = 3 / duration;
                 StartCoroutine(DisableClick());
-                while ((i < 1.0f))
+                while (i < 1.0f)
                 {
-                    i += (Time.deltaTime * rate);
+                    i += Time.deltaTime * rate;
                     mCamera.orthographicSize = Mathf.Lerp(zoomedSize, normalSize, i);
                     mCamera.transform.position = Vector3.Lerp(endPos, startPos, i);
                     yield return null;

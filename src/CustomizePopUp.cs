@@ -24,13 +24,13 @@ public class CustomizePopUp : MonoBehaviour
         prebacaj = GameObject.FindGameObjectWithTag("ok").GetComponent<Prebacaj>();
         // On a revolver the magazine and repeater lookups are skipped, and reload and repertir
         // stay null.
-        if ((!prebacaj.revolver.isRevolver))
+        if (!prebacaj.revolver.isRevolver)
         {
-            if ((GameObject.FindGameObjectWithTag("magazin") != null))
+            if (GameObject.FindGameObjectWithTag("magazin") != null)
             {
                 reload = GameObject.FindGameObjectWithTag("magazin").GetComponent<Reload>();
             }
-            if ((GameObject.FindGameObjectWithTag("rep") != null))
+            if (GameObject.FindGameObjectWithTag("rep") != null)
             {
                 repertir = GameObject.FindGameObjectWithTag("rep").GetComponent<Repertir>();
             }
@@ -40,7 +40,7 @@ public class CustomizePopUp : MonoBehaviour
 
     public virtual void ShowHide()
     {
-        if ((!isShowing))
+        if (!isShowing)
         {
             isShowing = true;
             animator.SetInteger("NeonMenuInt", 1);
@@ -48,19 +48,19 @@ public class CustomizePopUp : MonoBehaviour
             // Each touch control is locked while the menu is open, so taps do not fire or reload
             // behind it.
             prebacaj.DisableTouch(true);
-            if ((!prebacaj.revolver.isRevolver))
+            if (!prebacaj.revolver.isRevolver)
             {
-                if ((reload != null))
+                if (reload != null)
                 {
                     reload.DisableTouch(true);
                 }
-                if ((repertir != null))
+                if (repertir != null)
                 {
                     repertir.DisableTouch(true);
                 }
             }
             roatateok.DisableTouch(true);
-            for (int x = 0; (x < (gms).Length); x++)
+            for (int x = 0; x < gms.Length; x++)
             {
                 // Listed objects are hidden while the menu is shown and re-shown when it closes.
                 gms[x].SetActive(false);
@@ -72,19 +72,19 @@ public class CustomizePopUp : MonoBehaviour
             isShowing = false;
             bOptions.interactable = true;
             prebacaj.DisableTouch(false);
-            if ((!prebacaj.revolver.isRevolver))
+            if (!prebacaj.revolver.isRevolver)
             {
-                if ((reload != null))
+                if (reload != null)
                 {
                     reload.DisableTouch(false);
                 }
-                if ((repertir != null))
+                if (repertir != null)
                 {
                     repertir.DisableTouch(false);
                 }
             }
             roatateok.DisableTouch(false);
-            for (int y = 0; (y < (gms).Length); y++)
+            for (int y = 0; y < gms.Length; y++)
             {
                 gms[y].SetActive(true);
             }
@@ -97,7 +97,7 @@ public class CustomizePopUp : MonoBehaviour
     /// </summary>
     public virtual void AnimSetInt(int broj)
     {
-        if ((animator.GetInteger("NeonMenuInt") != broj))
+        if (animator.GetInteger("NeonMenuInt") != broj)
         {
             animator.SetInteger("NeonMenuInt", broj);
         }

@@ -34,26 +34,26 @@ public class FireRate : MonoBehaviour
     {
         isOptions = false;
         // halfFromRotate is set but not read in this class.
-        halfFromRotate = (rotateValue / 2);
+        halfFromRotate = rotateValue / 2;
         // Starting mode equals the count, so the first tap on a 2 position lever goes to mode 1.
         mode = (int)numberOfPos;
-        statusno = (GameObject.Find("Canvas/status/rate status"));
-        sound = (GameObject.Find("sounds/rate of fire").GetComponent<AudioSource>());
-        repertir = (GameObject.FindGameObjectWithTag("rep").GetComponent<Repertir>());
-        prebacaj = (GameObject.FindGameObjectWithTag("ok").GetComponent<Prebacaj>());
+        statusno = GameObject.Find("Canvas/status/rate status");
+        sound = GameObject.Find("sounds/rate of fire").GetComponent<AudioSource>();
+        repertir = GameObject.FindGameObjectWithTag("rep").GetComponent<Repertir>();
+        prebacaj = GameObject.FindGameObjectWithTag("ok").GetComponent<Prebacaj>();
         mhorizontalLimit = Repertir.horizontalLimitDefault;
     }
 
     public virtual void Update()
     {
-        if ((!isOptions))
+        if (!isOptions)
         {
-            for (int x = 0; (x < (Input.touches).Length); x++)
+            for (int x = 0; x < Input.touches.Length; x++)
             {
                 Touch touch = Input.touches[x];
                 Ray ray = Camera.main.ScreenPointToRay(touch.position);
                 RaycastHit hit = new RaycastHit();
-                if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == gameObject)))
+                if (Physics.Raycast(ray, out hit, 1000) && hit.collider.gameObject == gameObject)
                 {
                     switch (touch.phase)
                     {
@@ -73,26 +73,26 @@ public class FireRate : MonoBehaviour
         // count only plays the sound.
         if (numberOfPos == 2)
         {
-            if ((mode == numberOfPos))
+            if (mode == numberOfPos)
             {
                 mode = 1;
                 Prebacaj.modeOfFire = 1;
                 // Mode 1 halves the horizontal limit; a default of 4 gives 2.
                 Repertir.horizontalLimit = mhorizontalLimit / 2f;
                 rotateFrom = transform.rotation;
-                rotateTo = (Quaternion.Euler(new Vector3(0, 0, pos2)));
+                rotateTo = Quaternion.Euler(new Vector3(0, 0, pos2));
                 StartCoroutine(RotateObject(transform, rotateFrom, rotateTo, 0.5f));
-                (statusno.GetComponent<Image>()).sprite = sprite[0];
+                statusno.GetComponent<Image>().sprite = sprite[0];
             }
             else
             {
                 rotateFrom = transform.rotation;
-                rotateTo = (Quaternion.Euler(new Vector3(0, 0, pos1)));
+                rotateTo = Quaternion.Euler(new Vector3(0, 0, pos1));
                 StartCoroutine(RotateObject(transform, rotateFrom, rotateTo, 0.5f));
                 mode = (int)numberOfPos;
                 Repertir.horizontalLimit = mhorizontalLimit;
                 Prebacaj.modeOfFire = setMode;
-                (statusno.GetComponent<Image>()).sprite = sprite[1];
+                statusno.GetComponent<Image>().sprite = sprite[1];
             }
         }
         else
@@ -103,33 +103,33 @@ public class FireRate : MonoBehaviour
                 {
                     case 1:
                         rotateFrom = transform.rotation;
-                        rotateTo = (Quaternion.Euler(new Vector3(0, 0, pos1)));
+                        rotateTo = Quaternion.Euler(new Vector3(0, 0, pos1));
                         StartCoroutine(RotateObject(transform, rotateFrom, rotateTo, 0.5f));
                         mode = 3;
                         Repertir.horizontalLimit = mhorizontalLimit;
                         Prebacaj.modeOfFire = 3;
                         Debug.Log("full auto");
-                        (statusno.GetComponent<Image>()).sprite = sprite[2];
+                        statusno.GetComponent<Image>().sprite = sprite[2];
                         break;
                     case 2:
                         rotateFrom = transform.rotation;
-                        rotateTo = (Quaternion.Euler(new Vector3(0, 0, pos3)));
+                        rotateTo = Quaternion.Euler(new Vector3(0, 0, pos3));
                         StartCoroutine(RotateObject(transform, rotateFrom, rotateTo, 0.5f));
                         mode = 1;
                         Repertir.horizontalLimit = mhorizontalLimit / 2f;
                         Prebacaj.modeOfFire = 1;
-                        (statusno.GetComponent<Image>()).sprite = sprite[0];
+                        statusno.GetComponent<Image>().sprite = sprite[0];
                         break;
                     case 3:
                         Repertir.horizontalLimit = mhorizontalLimit;
                         // The Euler and current rotations are swapped, but the call passes them
                         // back in order, so it still rotates from current to pos2.
-                        rotateFrom = (Quaternion.Euler(new Vector3(0, 0, pos2)));
+                        rotateFrom = Quaternion.Euler(new Vector3(0, 0, pos2));
                         rotateTo = transform.rotation;
                         StartCoroutine(RotateObject(transform, rotateTo, rotateFrom, 0.5f));
                         mode = 2;
                         Prebacaj.modeOfFire = 2;
-                        (statusno.GetComponent<Image>()).sprite = sprite[1];
+                        statusno.GetComponent<Image>().sprite = sprite[1];
                         break;
                 }
             }
@@ -140,11 +140,11 @@ public class FireRate : MonoBehaviour
     {
         float i = 0;
         // Rate 1 / time finishes in time seconds; 0.5 s gives a rate of 2.
-        float rate = (1f / time);
-        while ((i < 1f))
+        float rate = 1f / time;
+        while (i < 1f)
         {
-            i += (Time.deltaTime * rate);
-            thisTransform.transform.rotation = (Quaternion.Lerp(startPos, endPos, i));
+            i += Time.deltaTime * rate;
+            thisTransform.transform.rotation = Quaternion.Lerp(startPos, endPos, i);
             yield return null;
         }
     }

@@ -46,7 +46,7 @@ public class Launcher : MonoBehaviour
         repStart = new Vector3(rep.transform.localPosition.x, rep.transform.localPosition.y, rep.transform.localPosition.z);
         // The open breech position is 2 local units along x from where it starts.
         repEnd = new Vector3(rep.transform.localPosition.x + 2, rep.transform.localPosition.y, rep.transform.localPosition.z);
-        StartPos = (GameObject.FindGameObjectWithTag("launcher ammo")).transform.localPosition;
+        StartPos = GameObject.FindGameObjectWithTag("launcher ammo").transform.localPosition;
         // The ammo pickup rises by kolikoGore when shown.
         EndPos = new Vector3(StartPos.x, StartPos.y + kolikoGore, StartPos.z);
         prebacaj = GameObject.FindGameObjectWithTag("ok").GetComponent<Prebacaj>();
@@ -56,14 +56,14 @@ public class Launcher : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((!Prebacaj.isOptions))
+        if (!Prebacaj.isOptions)
         {
-            for (int x = 0; (x < (Input.touches).Length); x++)
+            for (int x = 0; x < Input.touches.Length; x++)
             {
                 Touch touch = Input.touches[x];
                 Ray ray = Camera.main.ScreenPointToRay(touch.position);
                 RaycastHit hit = new RaycastHit();
-                if ((Physics.Raycast(ray, out hit, 1000)))
+                if (Physics.Raycast(ray, out hit, 1000))
                 {
                     if (hit.collider.gameObject == gameObject || hit.collider.gameObject == okidac.gameObject)
                     {
@@ -74,7 +74,7 @@ public class Launcher : MonoBehaviour
                                 break;
                         }
                     }
-                    if ((hit.collider.gameObject == rep.gameObject))
+                    if (hit.collider.gameObject == rep.gameObject)
                     {
                         switch (touch.phase)
                         {
@@ -86,7 +86,7 @@ public class Launcher : MonoBehaviour
                 }
                 // The ammo collider is tested with its own second raycast, apart from the trigger
                 // and breech.
-                if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == AmmunitionColider.gameObject)))
+                if (Physics.Raycast(ray, out hit, 1000) && hit.collider.gameObject == AmmunitionColider.gameObject)
                 {
                     switch (touch.phase)
                     {
@@ -102,7 +102,7 @@ public class Launcher : MonoBehaviour
     public virtual IEnumerator Fire()
     {
         // Firing needs a loaded shell and a closed breech.
-        if ((isLoaded && !isOpen))
+        if (isLoaded && !isOpen)
         {
             // Cleared at once, so a tap during the flight finds the launcher empty.
             isLoaded = false;
@@ -110,12 +110,12 @@ public class Launcher : MonoBehaviour
             Animation anim = Camera.main.GetComponent<Animation>();
             // Animation speed is divided by the slider value and waits multiplied by it; a value
             // of 2 runs at half speed with 1.6 s before the blast.
-            anim["LauncherFire"].speed = (1 / prebacaj.sliderValue());
+            anim["LauncherFire"].speed = 1 / prebacaj.sliderValue();
             anim.Play("LauncherFire");
-            Animation projectileAnim = (clone.GetComponent<Animation>());
-            projectileAnim["ammo fire"].speed = (1 / prebacaj.sliderValue());
+            Animation projectileAnim = clone.GetComponent<Animation>();
+            projectileAnim["ammo fire"].speed = 1 / prebacaj.sliderValue();
             projectileAnim.Play("ammo fire");
-            yield return new WaitForSeconds((0.8f * prebacaj.sliderValue()));
+            yield return new WaitForSeconds(0.8f * prebacaj.sliderValue());
             // The shell is destroyed when it lands, before the blast effects play.
             Destroy(clone.gameObject);
             SoundExplosion.Play();
@@ -124,7 +124,7 @@ public class Launcher : MonoBehaviour
                 particleSystemExplode[i].playbackSpeed = 1 / prebacaj.sliderValue();
                 particleSystemExplode[i].Play();
             }
-            yield return new WaitForSeconds((anim["LauncherFire"].time * prebacaj.sliderValue()));
+            yield return new WaitForSeconds(anim["LauncherFire"].time * prebacaj.sliderValue());
             // Ammo is shown again only after the fire animation's remaining time, scaled by the
             // slider.
             AmmunitionColider.SetActive(true);
@@ -138,7 +138,7 @@ public class Launcher : MonoBehaviour
         if (delay == true && !isLoaded && isOpen)
         {
             // Any earlier shell is destroyed so only one clone exists.
-            if ((clone != null))
+            if (clone != null)
             {
                 Destroy(clone.gameObject);
             }
@@ -181,18 +181,18 @@ public class Launcher : MonoBehaviour
     public virtual IEnumerator MoveObject(Transform thisTransform, Vector3 startPos, Vector3 endPos, float time)
     {
         float i = 0;
-        float rate = (1f / time);
-        while ((i < 1f))
+        float rate = 1f / time;
+        while (i < 1f)
         {
-            i += (Time.deltaTime * rate);
-            thisTransform.localPosition = (Vector3.Lerp(startPos, endPos, i));
+            i += Time.deltaTime * rate;
+            thisTransform.localPosition = Vector3.Lerp(startPos, endPos, i);
             yield return null;
         }
     }
 
     public virtual void Rep()
     {
-        if ((!isOpen))
+        if (!isOpen)
         {
             OpenRep();
             repOpen.Play();

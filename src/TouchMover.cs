@@ -18,7 +18,7 @@ public class TouchMover : MonoBehaviour
     public virtual void Start()
     {
         // With no item set, this object itself is tapped and moved.
-        if ((item1 == null))
+        if (item1 == null)
         {
             item1 = gameObject;
         }
@@ -26,21 +26,21 @@ public class TouchMover : MonoBehaviour
 
     public virtual void Update()
     {
-        for (int x = 0; (x < (Input.touches).Length); x++)
+        for (int x = 0; x < Input.touches.Length; x++)
         {
             Touch touch = Input.touches[x];
             Ray ray = Camera.main.ScreenPointToRay(touch.position);
             RaycastHit hit = new RaycastHit();
-            if ((Physics.Raycast(ray, out hit, 1000) && (hit.collider.gameObject == item1.gameObject)))
+            if (Physics.Raycast(ray, out hit, 1000) && hit.collider.gameObject == item1.gameObject)
             {
                 switch (touch.phase)
                 {
                     case TouchPhase.Began:
                         // Taps are ignored while options are open or during the 0.6 s lock after a
                         // move.
-                        if ((!Prebacaj.isOptions))
+                        if (!Prebacaj.isOptions)
                         {
-                            if ((!disableM))
+                            if (!disableM)
                             {
                                 ObjectOne();
                             }
@@ -53,10 +53,10 @@ public class TouchMover : MonoBehaviour
 
     public virtual void ObjectOne()
     {
-        if ((!isOn1))
+        if (!isOn1)
         {
             isOn1 = true;
-            if ((dugme != null))
+            if (dugme != null)
             {
                 // dugme is hidden in both directions and only shown again once MoveObject ends.
                 dugme.SetActive(false);
@@ -67,7 +67,7 @@ public class TouchMover : MonoBehaviour
         else
         {
             isOn1 = false;
-            if ((dugme != null))
+            if (dugme != null)
             {
                 dugme.SetActive(false);
             }
@@ -79,15 +79,15 @@ public class TouchMover : MonoBehaviour
     public virtual IEnumerator MoveObject(Transform thisTransform, Vector3 startPos, Vector3 endPos, float time)
     {
         float i = 0;
-        float rate = (1f / time);
-        while ((i < 1f))
+        float rate = 1f / time;
+        while (i < 1f)
         {
-            i += (Time.deltaTime * rate);
+            i += Time.deltaTime * rate;
             // localPosition is used, so start and end are relative to the parent.
-            thisTransform.localPosition = (Vector3.Lerp(startPos, endPos, i));
+            thisTransform.localPosition = Vector3.Lerp(startPos, endPos, i);
             yield return null;
         }
-        if ((dugme != null))
+        if (dugme != null)
         {
             dugme.SetActive(true);
         }
