@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Grenade launcher: open the breech, load a shell, close, then fire with animation, particles and

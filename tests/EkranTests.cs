@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static PuskaTests;
 
-// Jobs 13-21: attachments, colours, camo, saved variants, unlockable buttons, zoom, the
+// Attachments, colours, camo, saved variants, unlockable buttons, zoom, the
 // tap-to-slide cover, the first-run stamp and the scroll list, on the rifle scene with Oprema.
 public class EkranTests
 {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static PuskaTests;
 
-// Jobs 9-12: options, interstitial, options menu, customize popup.
+// Options, interstitial, options menu, customize popup.
 public class OpcijeTests
 {
 	Scena s;

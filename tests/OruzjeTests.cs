@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static PuskaTests;
 
-// Jobs 5-8: revolver, shotgun, machine gun and grenade launcher, each on its example scene.
+// The revolver, shotgun, machine gun and grenade launcher, each on its example scene.
 public class RevolverTests
 {
 	readonly Scena s;

@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// Jobs 1-4 on the example's rifle scene: fire, fire selector, charging handle, magazine.
+// The example's rifle scene: fire, fire selector, charging handle, magazine.
 public class PuskaTests
 {
 	readonly Scena s;
