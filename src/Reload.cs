@@ -122,7 +122,7 @@ public class Reload: MonoBehaviour {
 		Repertir.outMagazin = false;
 		Prebacaj.magOut = false;
 		// The counter is refilled from GlobalTime.Count and shown as "x N".
-		TextBulletInfo.text = "x " + (myglobalTime.Count).ToString ();
+		TextBulletInfo.text = "x " + myglobalTime.Count.ToString ();
 		StartCoroutine (DisableClick ());
 	}
 		

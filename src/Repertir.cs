@@ -218,7 +218,7 @@ public class Repertir : MonoBehaviour {
 			if (Prebacaj.ammo == false) {
 				Prebacaj.countt--;
 			}
-			text.text = "x " + (Prebacaj.countt).ToString ();
+			text.text = "x " + Prebacaj.countt.ToString ();
 		}
 
 		if (bullet.activeSelf == false && outMagazin == false && Prebacaj.countt != 0 && repPullBool == true && Prebacaj.modeOfFire != 1) { 

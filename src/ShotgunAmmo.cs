@@ -51,7 +51,7 @@ public class ShotgunAmmo : MonoBehaviour {
 				delay = false;
 				Animation anim;
 				Prebacaj.countt++;
-				text.text = "x " + (Prebacaj.countt).ToString ();
+				text.text = "x " + Prebacaj.countt.ToString ();
 				var clone = Instantiate (shellPrefab, point.position, point.rotation);
 				anim = clone.GetComponent<Animation> ();
 				anim.Play ("shotgun ammo in");
